@@ -44,7 +44,7 @@ public class HighScore : MonoBehaviour
         {
             SubmitHighScore();		// submit the high score
         }
-		else if (GameManager.Instance.gMode == GameManager.GameMode.DISTANCE)
+		else if (GameManager.Instance.gMode == GameManager.GameMode.METERS)
         {
             SubmitHighDistance();	// submit the high distance
         }
