@@ -68,6 +68,11 @@ namespace UnityEngine
 		{
 			return Host.Clone(original, position, rotation);
 		}
+
+		/// <summary>
+		/// The live components of type T in the running scene.
+		/// </summary>
+		public static T[] FindObjectsOfType<T>() where T : Object { return Host.Live<T>().ToArray(); }
 	}
 
 	/// <summary>

@@ -73,12 +73,11 @@ namespace UnityEngine
 		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
 
 		/// <summary>
-		/// A prefab template: it and the children put under it stay out of the running scene, as the
-		/// engine keeps assets; Instantiate gives live copies.
+		/// Makes go a prefab template: it and the children put under it stay out of the running
+		/// scene, as the engine keeps assets; Instantiate gives live copies.
 		/// </summary>
-		public static GameObject Prefab(string name)
+		public static GameObject Prefab(GameObject go)
 		{
-			GameObject go = new GameObject(name);
 			go.asset = true;
 			return go;
 		}
