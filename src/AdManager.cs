@@ -19,14 +19,17 @@ public class AdManager : MonoBehaviour
 
     public void DisplayAMBanner()
     {
+        BannerAds.Show();
     }
 
     public void DisplayCBInterstitial()
     {
+        InterstitialAds.Show();
     }
 
     public void RequestCBInterstitial()
     {
+        InterstitialAds.Request();
     }
 
     public IEnumerator RequestDisplayInterstitial()

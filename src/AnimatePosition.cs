@@ -20,5 +20,6 @@ public class AnimatePosition : MonoBehaviour
     void Update()
     {
         tfmPos.y += scrollUpSpeed * Time.deltaTime;
+        tfm.position = tfmPos;
     }
 }

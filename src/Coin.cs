@@ -36,6 +36,7 @@ public class Coin : MonoBehaviour
 			// Disabled first so the player and the shield cannot collect the same coin twice.
 			collider.enabled = false;
 			coinSpeed = 8;
+			GameEventManager.TriggerGameCoinsUpdate(1);
 			
 			NGUIHelper.OnUITweenPosition (this.gameObject, 1.5f, new Vector2(tfm.position.x, tfm.position.y), new Vector2(tfm.position.x, tfm.position.y + 2), 0); 
 			NGUIHelper.OnUITweenColor(this.gameObject, 1.5f, Color.white, Color.clear); 

@@ -325,10 +325,12 @@ public class GameManager : MonoBehaviour
 
 	public void OnPause() {
 		GamePaused = true;
+		Time.timeScale = 0;
 	}	
 	
 	public void OnUnPause() {
 		GamePaused = false;
+		Time.timeScale = 1;
 	}
 	#endregion Switch
 }

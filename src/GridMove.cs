@@ -50,7 +50,8 @@ class GridMove : MonoBehaviour
     {
         if (!isMoving && doMovement)
         {
-            input = new Vector2(Input.GetAxis("Horizontal"), 0); // get player input            
+            input = new Vector2(touchDirection != 0 ? touchDirection : Input.GetAxis("Horizontal"), 0); // get touch button or player input            
+            touchDirection = 0;
 			
 			if (!allowDiagonals)
             {

@@ -71,6 +71,7 @@ public class MenuManager : MonoBehaviour
 
     public void OnClickedMoreApps()
     {
+        C_HUDStore.I.OnClickedAndroidStore();
     }
 
     public void OnClickedRateGame()

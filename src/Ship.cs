@@ -54,6 +54,7 @@ public class Ship : MonoBehaviour
         shieldGOOn.SetActive(false);
         shieldGOOff.SetActive(false);
         displayBestScore = false;
+        tempScore = PlayerPrefs.GetInt("sScore0");
 
         // FAST gives 6. Every other speed keeps the inspector value.
         if (GameManager.Instance.gSpeed == GameManager.GameSpeed.FAST)
@@ -78,6 +79,7 @@ public class Ship : MonoBehaviour
             }
 
             tfm.Translate(0, 0, shipSpeed * Time.deltaTime);
+            GameEventManager.TriggerGameDistanceUpdate((int)(tfm.position.z - spawnPosition.position.z));
         }
     }
 

@@ -24,8 +24,7 @@ using UnityEngine;
             LineRenderer lr = line.GetComponent<LineRenderer>();
             
 
-            // Casts along the shooter's local forward. A line is positioned only when something is
-            // hit.
+            // Casts along the shooter's local forward. A miss draws the line at full range.
             if(Physics.Raycast(transform.position, transform.TransformDirection(Vector3.forward), out hit, range))
             {
                 lr.SetPosition(0, transform.position);
@@ -38,11 +37,11 @@ using UnityEngine;
                    // Damage method ignore it.
                    hit.collider.gameObject.SendMessage("Damage", damage, SendMessageOptions.DontRequireReceiver);
                 }
-                else   
-                {
-                    lr.SetPosition(0, transform.position);
-                    lr.SetPosition(1, transform.TransformPoint(Vector3.forward * range));
-                }
+            }
+            else   
+            {
+                lr.SetPosition(0, transform.position);
+                lr.SetPosition(1, transform.TransformPoint(Vector3.forward * range));
             }
         }
     }

@@ -39,12 +39,11 @@ public abstract class GameTest : EngineTest
 	protected static string Text(string name) { return Find(name).GetComponent<UILabel>().text; }
 
 	/// <summary>
-	/// Logo, Intro, Load and Menu, then Play: the Game scene with the count-down over.
+	/// From Logo, the game manager's play button: the Game scene with the count-down over.
 	/// </summary>
 	protected void ToGame()
 	{
-		Play("send LogoScreens OnLogosComplete", "wait 0.1", "send LogoManager OnStart", "wait 12",
-			"send SceneLoader OnClickPlayGame", "wait 3.1", "send MenuManager OnClickPlay", "wait 6.2");
+		Play("send GameManager OnLoadGame", "wait 6.2");
 	}
 
 	protected static Transform Ship { get { return GameObject.FindGameObjectWithTag("Player").transform; } }
