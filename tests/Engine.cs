@@ -6,7 +6,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from a clean stand-in engine with fresh PlayerPrefs, and fails if a script threw.
+/// Each test starts from a clean stand-in engine with fresh PlayerPrefs and the same random rows, and
+/// fails if a script threw.
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
@@ -15,6 +16,7 @@ public abstract class EngineTest : IDisposable
 	protected EngineTest()
 	{
 		Host.Reset(prefs);
+		UnityEngine.Random.seed = 1;
 	}
 
 	public virtual void Dispose()

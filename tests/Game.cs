@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// Drives the start (example/) as a player would: its scenes and its commands, with the printed
@@ -48,23 +49,52 @@ public abstract class GameTest : EngineTest
 
 	protected static Transform Ship { get { return GameObject.FindGameObjectWithTag("Player").transform; } }
 
+	protected static T[] All<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>(); }
+
 	/// <summary>
-	/// Waits until a block stands in the lane beside the ship, about one unit ahead, then hops into it.
+	/// Runs frame by frame until done holds (at most 20 s).
 	/// </summary>
-	protected void Crash()
+	protected static void Until(Func<bool> done)
 	{
-		for (int i = 0; i < 2000; i++)
-		{
-			Block block = UnityEngine.Object.FindObjectsOfType<Block>().FirstOrDefault(b =>
-				Math.Abs(Math.Abs(b.transform.position.x - Ship.position.x) - 2) < 0.01f
-				&& Math.Abs(b.transform.position.z - Ship.position.z - 1) < 0.1f && b.collider.enabled);
-			if (block != null && Ship.GetComponent<Ship>().startMovement)
-			{
-				Play(block.transform.position.x < Ship.position.x ? "left" : "right", "wait 0.5");
-				return;
-			}
-			Play("wait 0.02");
-		}
-		throw new InvalidOperationException("no block came up beside the ship");
+		for (int i = 0; i < 1200 && !done(); i++) Host.Frames(1);
+		Assert.True(done());
+	}
+
+	static bool Whole(Block b) { return b != null && b.GetComponent<MeshRenderer>().enabled; }
+
+	/// <summary>
+	/// The score just before Shoot put its block in the way.
+	/// </summary>
+	protected int scoreAtShot;
+
+	/// <summary>
+	/// When the next shot leaves, puts the prefab's copy 2 ahead of it in the ship's lane, as a floor
+	/// does, and waits until the shot has hit it.
+	/// </summary>
+	protected static Block Shoot(string prefab, GameTest test = null)
+	{
+		Until(() => GameObject.Find("Bullet(Clone)") == null);
+		Until(() => GameObject.Find("Bullet(Clone)") != null);
+		BlockManager floor = All<BlockManager>()[0];
+		GameObject template = floor.blockPrefabs.Concat(floor.pickupPrefabs).First(p => p.name == prefab);
+		Vector3 at = new Vector3(Ship.position.x, 0.55f, GameObject.Find("Bullet(Clone)").transform.position.z + 2);
+		if (test != null) test.scoreAtShot = GameManager.Instance.GameScore;
+		Block block = ((GameObject)UnityEngine.Object.Instantiate(template, at, Quaternion.identity)).GetComponent<Block>();
+		Until(() => !Whole(block));
+		return block;
+	}
+
+	/// <summary>
+	/// Waits until a block stands in the lane beside the ship, about 0.6 ahead, then hops into it (the
+	/// ship holds its z while it hops).
+	/// </summary>
+	protected Block Crash()
+	{
+		Block block = null;
+		Until(() => Ship.GetComponent<Ship>().startMovement && (block = All<Block>().FirstOrDefault(b => Whole(b)
+			&& Math.Abs(Math.Abs(b.transform.position.x - Ship.position.x) - 2) < 0.01f
+			&& Math.Abs(b.transform.position.z - Ship.position.z - 0.6f) < 0.1f)) != null);
+		Play(block.transform.position.x < Ship.position.x ? "left" : "right", "wait 0.5");
+		return block;
 	}
 }

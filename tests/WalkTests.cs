@@ -12,13 +12,14 @@ public class WalkTests : GameTest
 		walk = Play("send SceneLoader OnClickPlayGame", "wait 3.1", "send MenuManager OnClickPlay", "wait 6.2", "show");
 		Assert.Contains("Scene Menu", walk);
 		Assert.Contains("LivesCount: 3", walk);
+		Assert.Contains("Ship: lane 0", walk);
 		Assert.Equal(3, GameManager.Instance.PlayerLives);
 		float lane = Ship.position.x;
 		Play("right", "wait 1");
 		Assert.Equal(lane + 2, Ship.position.x);
 		Play("left", "wait 1");
 		Assert.Equal(lane, Ship.position.x);
-		Assert.Contains("(Clone): lane", Play("show"));
+		Assert.Contains("(Clone): lane", walk);
 		while (GameManager.Instance.PlayerLives > 0)
 		{
 			Crash();
