@@ -98,7 +98,11 @@ public class PlayTests : GameTest
 		Assert.True(block.pointObj.activeSelf);
 		Assert.Equal(13, block.GetComponentsInChildren<MeshRenderer>().Length);
 		Assert.NotNull(Find("Audio-MaxPoints"));
-		Play("wait 1.1");
+		Transform piece = block.transform.GetChild(1);
+		float start = Vector3.Distance(piece.position, block.transform.position);
+		Play("wait 0.5");
+		Assert.True(Vector3.Distance(piece.position, block.transform.position) > start);
+		Play("wait 0.6");
 		Assert.True(block == null);
 	}
 
