@@ -14,10 +14,7 @@ public class SplitMeshIntoTriangles : MonoBehaviour
 	public IEnumerator SplitMesh()
 	{
 		GetComponent<MeshRenderer>().enabled = false;
-		if (collider)
-		{
-			collider.enabled = false;
-		}
+		collider.enabled = false;
 
 		Mesh mesh = GetComponent<MeshFilter>().mesh;
 		Vector3[] verts = mesh.vertices;

@@ -246,7 +246,6 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
 		public AnimationClip clip;
 		public float speed = 1f;
 	}
@@ -272,7 +271,7 @@ namespace UnityEngine
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			states[newName] = new AnimationState { name = newName, clip = clip };
+			states[newName] = new AnimationState { clip = clip };
 		}
 
 		public bool Play()

@@ -38,7 +38,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !Gone(o); }
 		public override bool Equals(object o) { return (o == null || o is Object) && this == (Object)o; }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		/// <summary>
 		/// Removes a GameObject (with its children) or a component at the end of the frame.
@@ -85,8 +84,6 @@ namespace UnityEngine
 		internal bool active = true;
 		public string tag = "Untagged";
 		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -270,7 +267,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
