@@ -151,7 +151,7 @@ public class RuleTests : GameTest
 		Assert.Equal("0", Text("LivesCount"));
 		Assert.Equal(0, GameManager.Instance.PlayerLives);
 		Play("wait 0.65");
-		Assert.Empty(gui.lives.Where(life => life.activeSelf));
+		Assert.DoesNotContain(gui.lives, life => life.activeSelf);
 	}
 
 	[Fact]

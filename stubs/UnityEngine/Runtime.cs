@@ -13,7 +13,8 @@ namespace UnityEngine
 	/// <summary>
 	/// The host's side of the engine: registers a builder per scene, runs frames of 1/60 s (times
 	/// Time.timeScale) and sets input. Each frame: Start for scripts not yet started, Update,
-	/// coroutines, LateUpdate, physics, then the destroys that are due and a pending scene load.
+	/// coroutines, LateUpdate, Start again for what they made, physics, then the destroys that are
+	/// due and a pending scene load.
 	/// </summary>
 	public static class Host
 	{
@@ -96,14 +97,9 @@ namespace UnityEngine
 			Each("LateUpdate");
 			StartNew();
 			Physics.Step();
-			foreach (KeyValuePair<Object, double> d in doomed.ToArray())
-			{
-				if (d.Value <= time + 1e-6)
-				{
-					doomed.Remove(d);
-					Kill(d.Key);
-				}
-			}
+			KeyValuePair<Object, double>[] due = doomed.Where(d => d.Value <= time + 1e-6).ToArray();
+			doomed.RemoveAll(d => d.Value <= time + 1e-6);
+			foreach (KeyValuePair<Object, double> d in due) Kill(d.Key);
 			if (nextScene != null) LoadScene();
 		}
 
