@@ -70,7 +70,7 @@ public static class Program
 	}
 
 	/// <summary>
-	/// The scene, each active label's object and text, and in Game the ship and the blocks and
+	/// The scene, each active label's object and text, and in Game the ship and the whole blocks and
 	/// pickups ahead with their lane and distance.
 	/// </summary>
 	static void Show()
@@ -85,7 +85,8 @@ public static class Program
 		Vector3 at = ship.transform.position;
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  Ship: lane {0:0} at {1:0.0}, lives {2}",
 			at.x, at.z, GameManager.Instance.PlayerLives));
-		foreach (Block block in UnityEngine.Object.FindObjectsOfType<Block>().Where(b => b.transform.position.z > at.z - 1)
+		foreach (Block block in UnityEngine.Object.FindObjectsOfType<Block>()
+			.Where(b => b.transform.position.z > at.z - 1 && b.GetComponent<MeshRenderer>().enabled)
 			.OrderBy(b => b.transform.position.z))
 		{
 			Vector3 p = block.transform.position;
