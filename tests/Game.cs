@@ -75,13 +75,21 @@ public abstract class GameTest : EngineTest
 	{
 		Until(() => GameObject.Find("Bullet(Clone)") == null);
 		Until(() => GameObject.Find("Bullet(Clone)") != null);
-		BlockManager floor = All<BlockManager>()[0];
-		GameObject template = floor.blockPrefabs.Concat(floor.pickupPrefabs).First(p => p.name == prefab);
 		Vector3 at = new Vector3(Ship.position.x, 0.55f, GameObject.Find("Bullet(Clone)").transform.position.z + 2);
 		if (test != null) test.scoreAtShot = GameManager.Instance.GameScore;
-		Block block = ((GameObject)UnityEngine.Object.Instantiate(template, at, Quaternion.identity)).GetComponent<Block>();
+		Block block = Place(prefab, at);
 		Until(() => !Whole(block));
 		return block;
+	}
+
+	/// <summary>
+	/// A copy of a floor's block or pickup prefab, made as the floor makes them.
+	/// </summary>
+	protected static Block Place(string prefab, Vector3 at)
+	{
+		BlockManager floor = All<BlockManager>()[0];
+		GameObject template = floor.blockPrefabs.Concat(floor.pickupPrefabs).First(p => p.name == prefab);
+		return ((GameObject)UnityEngine.Object.Instantiate(template, at, Quaternion.identity)).GetComponent<Block>();
 	}
 
 	/// <summary>

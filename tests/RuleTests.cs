@@ -90,13 +90,6 @@ public class RuleTests : GameTest
 		}
 	}
 
-	static Block Place(string prefab, Vector3 at)
-	{
-		BlockManager floor = All<BlockManager>()[0];
-		GameObject template = floor.blockPrefabs.Concat(floor.pickupPrefabs).First(p => p.name == prefab);
-		return ((GameObject)Object.Instantiate(template, at, Quaternion.identity)).GetComponent<Block>();
-	}
-
 	[Fact]
 	public void OnlyTheFirstOfSeveralBlocksTouchingTheShipAtOnceCosts()
 	{
