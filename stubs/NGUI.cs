@@ -140,10 +140,15 @@ public class TweenColor : UITweener
 
 	public Color value
 	{
-		get { return GetComponent<UIWidget>() ? GetComponent<UIWidget>().color : GetComponent<Renderer>().material.color; }
+		get
+		{
+			UIWidget widget = GetComponent<UIWidget>();
+			return widget ? widget.color : GetComponent<Renderer>().material.color;
+		}
 		set
 		{
-			if (GetComponent<UIWidget>()) GetComponent<UIWidget>().color = value;
+			UIWidget widget = GetComponent<UIWidget>();
+			if (widget) widget.color = value;
 			else GetComponent<Renderer>().material.color = value;
 		}
 	}
