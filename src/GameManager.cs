@@ -191,6 +191,7 @@ public class GameManager : MonoBehaviour
 		PlayerName = "Default";
 		
 		PlayerLives = 3;
+		PlayerShield = 0;
 		InCollision = 0;
 				
 		Application.LoadLevel ("Game");
@@ -222,6 +223,7 @@ public class GameManager : MonoBehaviour
 		GameDistance = 0;
 		PlayerName = "Default";
 		PlayerLives = 3;
+		PlayerShield = 0;
 		InCollision = 0;
 
 		yield return new WaitForSeconds (1.0f);

@@ -30,6 +30,12 @@ public class PlayTests : GameTest
 		Assert.Equal("3", Text("LivesCount"));
 		Assert.True(Ship.GetComponent<Ship>().startMovement);
 		Assert.True(Ship.position.z > 0);
+		Shoot("Lightning");
+		Play("send MenuButton OnClick", "wait 1.1", "send MenuManager OnClickPlay", "wait 6.2");
+		Assert.Equal(0, GameManager.Instance.PlayerShield);
+		Shoot("Lightning");
+		Assert.Equal(1, GameManager.Instance.PlayerShield);
+		Assert.False(Active("ShieldIcon1"));
 	}
 
 	[Fact]
@@ -214,6 +220,7 @@ public class PlayTests : GameTest
 		ToGame();
 		Play("wait 3");
 		GameManager.Instance.PlayerName = "Ace";
+		Shoot("Lightning");
 		Assert.True(GameManager.Instance.GameDistance > 0);
 		Play("send RestartButton OnClick");
 		Assert.Equal("0", Text("Score"));
@@ -222,7 +229,12 @@ public class PlayTests : GameTest
 		Assert.Equal(0, GameManager.Instance.GameDistance);
 		Assert.Equal("Default", GameManager.Instance.PlayerName);
 		Assert.Equal(3, GameManager.Instance.PlayerLives);
+		Assert.Equal(0, GameManager.Instance.PlayerShield);
 		Assert.Equal(0f, Ship.position.z);
+		Play("wait 6.2");
+		Shoot("Lightning");
+		Assert.Equal(1, GameManager.Instance.PlayerShield);
+		Assert.False(Active("ShieldIcon1"));
 	}
 
 	[Fact]
