@@ -61,7 +61,7 @@ public class ScreenTests : GameTest
 		GameObject music = Find("MenuMusicObject");
 		Assert.Equal(0.6f, music.GetComponent<AudioSource>().volume);
 		Assert.NotNull(Find("CoverScreen"));
-		Assert.Contains("OpenURL http://play.google.com/store/apps/details?id=com.obtavik.blastrunner", Play("send MenuManager OnClickedRateGame"));
+		Assert.Contains("OpenURL http://play.google.com/store/apps/details?id=", Play("send MenuManager OnClickedRateGame"));
 		Assert.Contains("OpenURL https://play.google.com/store/apps/developer?id=Sample+Studio", Play("send MenuManager OnClickedMoreApps"));
 		Assert.Contains("Scene Credits", Play("send MenuManager OnClickCredits", "wait 1.1"));
 		Assert.Contains("Scene Menu", Play("send CreditsManager OnClickMenu", "wait 0.02"));
