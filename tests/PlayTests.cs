@@ -9,6 +9,17 @@ public class PlayTests : GameTest
 {
 	static bool Active(string name) { return Find(name) != null; }
 
+	/// <summary>
+	/// A new game's shield count is 0: one Lightning gives 1 and lights no HUD shield icon.
+	/// </summary>
+	void ShieldCountStartsAtNone()
+	{
+		Assert.Equal(0, GameManager.Instance.PlayerShield);
+		Shoot("Lightning");
+		Assert.Equal(1, GameManager.Instance.PlayerShield);
+		Assert.False(Active("ShieldIcon1"));
+	}
+
 	[Fact]
 	public void CountDownThenLivesAreSetAndTheShipStarts()
 	{
@@ -32,10 +43,7 @@ public class PlayTests : GameTest
 		Assert.True(Ship.position.z > 0);
 		Shoot("Lightning");
 		Play("send MenuButton OnClick", "wait 1.1", "send MenuManager OnClickPlay", "wait 6.2");
-		Assert.Equal(0, GameManager.Instance.PlayerShield);
-		Shoot("Lightning");
-		Assert.Equal(1, GameManager.Instance.PlayerShield);
-		Assert.False(Active("ShieldIcon1"));
+		ShieldCountStartsAtNone();
 	}
 
 	[Fact]
@@ -229,12 +237,9 @@ public class PlayTests : GameTest
 		Assert.Equal(0, GameManager.Instance.GameDistance);
 		Assert.Equal("Default", GameManager.Instance.PlayerName);
 		Assert.Equal(3, GameManager.Instance.PlayerLives);
-		Assert.Equal(0, GameManager.Instance.PlayerShield);
 		Assert.Equal(0f, Ship.position.z);
 		Play("wait 6.2");
-		Shoot("Lightning");
-		Assert.Equal(1, GameManager.Instance.PlayerShield);
-		Assert.False(Active("ShieldIcon1"));
+		ShieldCountStartsAtNone();
 	}
 
 	[Fact]
