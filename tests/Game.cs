@@ -71,12 +71,12 @@ public abstract class GameTest : EngineTest
 	/// When the next shot leaves, puts the prefab's copy 2 ahead of it in the ship's lane, as a floor
 	/// does, and waits until the shot has hit it.
 	/// </summary>
-	protected static Block Shoot(string prefab, GameTest test = null)
+	protected Block Shoot(string prefab)
 	{
 		Until(() => GameObject.Find("Bullet(Clone)") == null);
 		Until(() => GameObject.Find("Bullet(Clone)") != null);
 		Vector3 at = new Vector3(Ship.position.x, 0.55f, GameObject.Find("Bullet(Clone)").transform.position.z + 2);
-		if (test != null) test.scoreAtShot = GameManager.Instance.GameScore;
+		scoreAtShot = GameManager.Instance.GameScore;
 		Block block = Place(prefab, at);
 		Until(() => !Whole(block));
 		return block;

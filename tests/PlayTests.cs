@@ -106,7 +106,7 @@ public class PlayTests : GameTest
 	public void ShotBlockShattersAddsItsPointsAndShowsItsLabel()
 	{
 		ToGame();
-		Block block = Shoot("Block3", this);
+		Block block = Shoot("Block3");
 		Assert.Equal(scoreAtShot + 1000, GameManager.Instance.GameScore);
 		Assert.Equal("1000", block.pointObj.GetComponent<UILabel>().text);
 		Assert.True(block.pointObj.activeSelf);
