@@ -230,7 +230,8 @@ public static class Scenes
 	{
 		GameObject ship = Cube("Ship", new Vector3(0, 0.55f, 0), Vector3.one, false);
 		ship.tag = "Player";
-		Make("SpawnPoint").transform.position = ship.transform.position;
+		Transform spawn = Make("SpawnPoint").transform;
+		spawn.position = ship.transform.position;
 		Make("LevelManager", ship, "LevelManager").transform.localPosition = new Vector3(0, 0, -4);
 
 		Animation roll = ship.AddComponent<Animation>();
@@ -241,7 +242,7 @@ public static class Scenes
 		roll.AddClip(move.moveRightClip, "ShipRollRight");
 
 		Ship control = ship.AddComponent<Ship>();
-		control.spawnPosition = GameObject.Find("SpawnPoint").transform;
+		control.spawnPosition = spawn;
 		control.mRenderer = ship.GetComponent<MeshRenderer>();
 		control.deathPrefab = Timed(Make("ShipExplosion"), 1.5f);
 		control.deathSound = Clip("ShipDeathSound", 1f);
