@@ -113,6 +113,7 @@ public class Block : MonoBehaviour
 			case "Lightning(Clone)":	// Shield pickup block provides the player with a shield
 
 	        	playerShip.shieldGOOn.SetActive(true);
+	        	playerShip.shieldGOOff.SetActive(false);
 	        	GameManager.Instance.OnShieldUpdate(1);
 
 				// The first shield is shown by the ship's shield object, so the GUI counter

@@ -185,11 +185,12 @@ public class GUIManager : MonoBehaviour {
 		gLives += amount;
 		gLives = Mathf.Clamp (gLives, 0, 3);
 
-		// This runs only when animateLives is off. It shows or hides the sprite at the index of
-		// the new count, so a loss from 3 to 2 hides lives[2].
-		if (gLives <= lives.Length -1 && !animateLives) {
+		// This runs only when animateLives is off. A gain shows the sprite of the new last life,
+		// so 1 to 2 shows lives[1]; a loss hides the lost one, so 3 to 2 hides lives[2].
+		int slot = (amount > 0) ? gLives - 1 : gLives;
+		if (slot <= lives.Length -1 && !animateLives) {
 			bool isActive = (amount > 0) ? true : false;			
-			lives[gLives].SetActive (isActive);
+			lives[slot].SetActive (isActive);
 		}
 		
 		if (txtLives) {
@@ -308,7 +309,7 @@ public class GUIManager : MonoBehaviour {
 				scoreCount -= ((scoreCount - gScore)*0.1f);
 				txtScore.text = Mathf.Round(scoreCount).ToString();
 
-			}else if(scoreCount != amount){
+			}else{
 				txtScore.text = gScore.ToString();
 				break;
 			}
