@@ -112,6 +112,7 @@ public class AudioHelper : MonoBehaviour
         aSource.rolloffMode = AudioRolloffMode.Linear;
         aSource.loop = dLoop;
         aSource.clip = aClip;        
+        aSource.pitch = pitch;
         aSource.volume = vol == 0 ? 1f : vol;
         aSource.Play();
         return audioObject;

@@ -21,8 +21,8 @@ public class Coin : MonoBehaviour
 	/// </summary>
 	void Update () 
 	{
-		// Rotates 90 degrees on x every frame plus a slow y spin.
-		tfm.Rotate(90, coinSpeed * Time.deltaTime, 0 );
+		// Rotates on x by 90 degrees a second for each unit of speed.
+		tfm.Rotate(90 * coinSpeed * Time.deltaTime, 0, 0 );
 	}
 	
 	/// <summary>

@@ -293,9 +293,11 @@ public class GameManager : MonoBehaviour
 		
 		Application.LoadLevel ("Credits");		
 		// The coroutine outlives the scene change because this object is never destroyed. It
-		// returns to "Menu" 12 seconds after the credits load.
+		// returns to "Menu" 12 seconds after the credits load, if the credits are still showing.
 		yield return new WaitForSeconds (12.0f);
-		Application.LoadLevel ("Menu");		
+		if (Application.loadedLevelName == "Credits") {
+			Application.LoadLevel ("Menu");		
+		}
 		
 		yield return null;
 	}

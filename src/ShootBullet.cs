@@ -33,10 +33,10 @@ using UnityEngine;
                 if(hitPrefab)
                 {
                    Instantiate(hitPrefab, hit.point, Quaternion.LookRotation(hit.normal));
-                   // The "Damage" message is optional for the receiver, so objects without a
-                   // Damage method ignore it.
-                   hit.collider.gameObject.SendMessage("Damage", damage, SendMessageOptions.DontRequireReceiver);
                 }
+                // The "Damage" message is optional for the receiver, so objects without a
+                // Damage method ignore it.
+                hit.collider.gameObject.SendMessage("Damage", damage, SendMessageOptions.DontRequireReceiver);
             }
             else   
             {

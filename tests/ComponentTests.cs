@@ -18,7 +18,8 @@ public class ComponentTests : EngineTest
 		AudioSource once = GameObject.Find("Once").GetComponent<AudioSource>();
 		Assert.Equal(1f, once.volume);
 		Assert.True(once.isPlaying);
-		GameObject music = AudioHelper.CreateGetPlayAudioObject(clip, 0.5f, 1f, true, "Music");
+		GameObject music = AudioHelper.CreateGetPlayAudioObject(clip, 0.5f, 2f, true, "Music");
+		Assert.Equal(2f, music.GetComponent<AudioSource>().pitch);
 		int completed = 0;
 		music.AddComponent<AudioHelper>().StartCoroutine(AudioHelper.FadeAudio(music, 0.5f, 0f, 1f, () => completed++));
 		Host.Seconds(1.45f);
@@ -143,11 +144,12 @@ public class ComponentTests : EngineTest
 		target.transform.position = new Vector3(0, 0, 5);
 		gun.Shoot();
 		Assert.Equal(new Vector3(0, 0, 4.5f), LastLine().GetPosition(1));
+		Assert.Equal(5f, target.damage);
 		gun.hitPrefab = Host.Prefab(new GameObject("Spark"));
 		gun.Shoot();
 		Assert.Equal(new Vector3(0, 0, 4.5f), LastLine().GetPosition(1));
 		Assert.Equal(new Vector3(0, 0, 4.5f), GameObject.Find("Spark(Clone)").transform.position);
-		Assert.Equal(5f, target.damage);
+		Assert.Equal(10f, target.damage);
 	}
 
 	static LineRenderer LastLine()

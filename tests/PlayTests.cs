@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -277,7 +278,7 @@ public class PlayTests : GameTest
 		Quaternion spin = coin.rotation;
 		Ship.GetComponent<Ship>().shieldGOOn.SetActive(true);
 		Play("wait 0.02");
-		Assert.NotEqual(spin.y, coin.rotation.y);
+		Assert.Equal(Math.Cos(6 * Math.PI / 180), Vector3.Dot(spin * Vector3.up, coin.rotation * Vector3.up), 3);
 		Until(() => !coin.GetComponent<Collider>().enabled);
 		Assert.True(Ship.position.z < 4.35f);
 		Play("wait 1.6");

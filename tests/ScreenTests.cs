@@ -115,6 +115,10 @@ public class ScreenTests : GameTest
 		Assert.Contains("Scene Credits", Play("send GameManager OnLoadCredits", "wait 1.1"));
 		Assert.DoesNotContain("Scene", Play("wait 11.8"));
 		Assert.Contains("Scene Menu", Play("wait 0.2"));
+		Play("send GameManager OnLoadCredits", "wait 1.1", "send CreditsManager OnClickMenu", "wait 0.02");
+		string later = Play("send MenuManager OnClickPlay", "wait 13");
+		Assert.Contains("Scene Game", later);
+		Assert.DoesNotContain("Scene Menu", later);
 	}
 
 	[Fact]
