@@ -124,12 +124,20 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T>()
+		/// <summary>
+		/// The components of type T on this object itself that are not destroyed.
+		/// </summary>
+		internal IEnumerable<T> Own<T>()
 		{
 			foreach (Component c in components)
 			{
-				if (c is T && !c.destroyed) return (T)(object)c;
+				if (c is T && !c.destroyed) yield return (T)(object)c;
 			}
+		}
+
+		public T GetComponent<T>()
+		{
+			foreach (T c in Own<T>()) return c;
 			return default(T);
 		}
 
@@ -141,11 +149,7 @@ namespace UnityEngine
 			List<T> found = new List<T>();
 			foreach (GameObject go in Host.Subtree(this))
 			{
-				if (!go.activeInHierarchy) continue;
-				foreach (Component c in go.components)
-				{
-					if (c is T && !c.destroyed) found.Add((T)(object)c);
-				}
+				if (go.activeInHierarchy) found.AddRange(go.Own<T>());
 			}
 			return found.ToArray();
 		}

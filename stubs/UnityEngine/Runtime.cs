@@ -108,11 +108,7 @@ namespace UnityEngine
 			List<T> found = new List<T>();
 			foreach (GameObject go in objects.ToArray())
 			{
-				if (!go.Live) continue;
-				foreach (Component c in go.components)
-				{
-					if (c is T && !c.destroyed) found.Add((T)(object)c);
-				}
+				if (go.Live) found.AddRange(go.Own<T>());
 			}
 			return found;
 		}
