@@ -15,8 +15,6 @@ public class Block : MonoBehaviour
     private GameObject		parentGUI;					// gui parent game object
     private Ship			playerShip;	    			// player ship
     private GUIManager		guiManager;					// gui manager
-    private static System.Collections.Generic.Dictionary<string,int> bs;
-    private static System.Collections.Generic.Dictionary<string,int> bt;
 
 	/// <summary>
 	/// Initialization

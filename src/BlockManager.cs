@@ -8,8 +8,7 @@ public class BlockManager : MonoBehaviour
 {
 	public GameObject[]			blockPrefabs;				// list of all block prefabs
 	public GameObject[]			pickupPrefabs;				// list of pickup commands like shield, life, and bomb
-	public bool					drawDebugLine					// draw debug line showing how this component moves the game floor
-	;
+	public bool					drawDebugLine;				// draw debug line showing how this component moves the game floor
 
     /// <summary>
     /// Cached so per-frame code avoids repeated transform lookups.

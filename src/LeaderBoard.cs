@@ -31,7 +31,7 @@ public class LeaderBoard : MonoBehaviour
 	{
 		// Only the points table is shown. In distance mode the labels keep their scene values.
 		string[]	highScoreName = new string[GameManager.Instance.MaxScoreEntries];
-		int[]		highScoreValue = new int[GameManager.Instance.MaxScoreEntries]; ;
+		int[]		highScoreValue = new int[GameManager.Instance.MaxScoreEntries];
 		
 		if (GameManager.Instance.gMode == GameManager.GameMode.POINTS)
 		{	// read in player preference high scores into temporary hold
