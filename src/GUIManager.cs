@@ -325,9 +325,6 @@ public class GUIManager : MonoBehaviour {
 	public IEnumerator OnAnimateLives(float delay, int count) {
 		//to count for visual lives in HUD
 		int startCount = 0;
-		int tempLife = 0;
-		tempLife = (gLives + 1);
-		tempLife = Mathf.Clamp (tempLife, 1, 3);
 
 
 		while(startCount < count){

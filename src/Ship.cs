@@ -29,15 +29,14 @@ public class Ship : MonoBehaviour
     void OnEnable()
     {
         // Subscribed in OnEnable and removed in OnDisable, so a disabled ship gets no events.
-        // Delegates built from the same method compare equal, so -= removes them.
-        GameEventManager.EntityDeath += new GameEventManager.GameEvent(OnEntityDeath);
-        GameEventManager.GamePopupMenu += new GameEventManager.GameEvent(OnPopupMenu);
+        GameEventManager.EntityDeath += OnEntityDeath;
+        GameEventManager.GamePopupMenu += OnPopupMenu;
     }
 
     void OnDisable()
     {
-        GameEventManager.EntityDeath -= new GameEventManager.GameEvent(OnEntityDeath);
-        GameEventManager.GamePopupMenu -= new GameEventManager.GameEvent(OnPopupMenu);
+        GameEventManager.EntityDeath -= OnEntityDeath;
+        GameEventManager.GamePopupMenu -= OnPopupMenu;
     }
 
     void Awake()
