@@ -64,7 +64,7 @@ public class AudioHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Gets a created and playing test_AudioPlayObject
+    /// Gets a created and playing audio object
     /// </summary>
     public static GameObject CreateGetPlayAudioObject(AudioClip aClip)
     {
@@ -72,7 +72,7 @@ public class AudioHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Gets a created and playing test_AudioPlayObject
+    /// Gets a created and playing audio object
     /// </summary>
     public static GameObject CreateGetPlayAudioObject(AudioClip aClip, float vol)
     {
@@ -80,7 +80,7 @@ public class AudioHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Gets a created and playing test_AudioPlayObject
+    /// Gets a created and playing audio object
     /// </summary>
     public static GameObject CreateGetPlayAudioObject(AudioClip aClip, float vol, float pitch)
     {
@@ -88,7 +88,7 @@ public class AudioHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Gets a created and playing test_AudioPlayObject
+    /// Gets a created and playing audio object
     /// </summary>
     public static GameObject CreateGetPlayAudioObject(AudioClip aClip, float vol,
         float pitch, bool dLoop)
@@ -97,7 +97,7 @@ public class AudioHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Gets a created and playing test_AudioPlayObject
+    /// Gets a created and playing audio object
     /// </summary>
     public static GameObject CreateGetPlayAudioObject(AudioClip aClip, float vol,
         float pitch, bool dLoop, string objName)

@@ -16,7 +16,7 @@ public class BlockManager : MonoBehaviour
     private Transform			tfm;                        // this transform
     private List<GameObject>	blocks;						// list of game play blocks
     private Transform[]			blockPositions;				// block position transforms
-    private GameObject			lmTransform;				// level manager transform
+    private GameObject			levelManager;				// level manager game object
     private RaycastHit			hit;						// ray cast hit
     private Ship				ship;						// ship
     private bool				reset;						// is the component reseting the game blocks
@@ -52,7 +52,7 @@ public class BlockManager : MonoBehaviour
     void Start()
     {
         startPosition = tfm.localPosition;
-        lmTransform = GameObject.FindGameObjectWithTag("LevelManager");
+        levelManager = GameObject.FindGameObjectWithTag("LevelManager");
         ship = GameObject.FindGameObjectWithTag("Player").GetComponent<Ship>();
 
 		// Allocate game block list
@@ -69,7 +69,7 @@ public class BlockManager : MonoBehaviour
     void Update()
     {
 		// calculate the deicmal distance between the player ship and the players floor mesh
-        Vector3 blockDistance = (lmTransform.transform.position - tfm.transform.position);
+        Vector3 blockDistance = (levelManager.transform.position - tfm.transform.position);
         // Recycles once the level manager is within 2 units of this floor along z. The reset flag
         // blocks repeat triggers until BuildGameBlocks clears it.
         if (ship.startMovement == true && reset == false && Mathf.Abs(blockDistance.z) < 2)

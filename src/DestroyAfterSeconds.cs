@@ -15,8 +15,8 @@ public class DestroyAfterSeconds : MonoBehaviour {
     {
 		if(disableRenderer) 
 		{
-			MeshRenderer[] renderer = GetComponentsInChildren<MeshRenderer>();
-			foreach (MeshRenderer r in renderer)
+			MeshRenderer[] renderers = GetComponentsInChildren<MeshRenderer>();
+			foreach (MeshRenderer r in renderers)
             {
 				r.enabled = false;
 			}
@@ -24,8 +24,8 @@ public class DestroyAfterSeconds : MonoBehaviour {
 		
 		if(disableCollider)
 		{
-			Collider[] collider = GetComponentsInChildren<Collider>();
-            foreach (Collider c in collider)
+			Collider[] colliders = GetComponentsInChildren<Collider>();
+            foreach (Collider c in colliders)
             {
 				c.enabled = false;
 			}
