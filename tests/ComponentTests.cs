@@ -6,7 +6,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The jobs of components the start's scenes don't hold, each on the stand-in engine.
+/// What the components that the start's scenes don't hold do, each on the stand-in engine.
 /// </summary>
 public class ComponentTests : EngineTest
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of the Game scene, played through the start.
+/// What the Game scene does, played through the start.
 /// </summary>
 public class PlayTests : GameTest
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of the scenes around the game, played through the start.
+/// What the scenes around the game do, played through the start.
 /// </summary>
 public class ScreenTests : GameTest
 {
