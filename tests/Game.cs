@@ -47,6 +47,18 @@ public abstract class GameTest : EngineTest
 		Play("send GameManager OnLoadGame", "wait 6.2");
 	}
 
+	/// <summary>
+	/// Saves a full points table: P0 with 500 down to P4 with 100.
+	/// </summary>
+	protected static void SaveTopFive()
+	{
+		for (int i = 0; i < 5; i++)
+		{
+			PlayerPrefs.SetString("sName" + i, "P" + i);
+			PlayerPrefs.SetInt("sScore" + i, 500 - 100 * i);
+		}
+	}
+
 	protected static Transform Ship { get { return GameObject.FindGameObjectWithTag("Player").transform; } }
 
 	protected static T[] All<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>(); }
@@ -60,7 +72,17 @@ public abstract class GameTest : EngineTest
 		Assert.True(done());
 	}
 
-	static bool Whole(Block b) { return b != null && b.GetComponent<MeshRenderer>().enabled; }
+	protected static bool Whole(Block b) { return b != null && b.GetComponent<MeshRenderer>().enabled; }
+
+	/// <summary>
+	/// Waits until the next shot leaves and returns it.
+	/// </summary>
+	protected static GameObject NextShot()
+	{
+		Until(() => Find("Bullet(Clone)") == null);
+		Until(() => Find("Bullet(Clone)") != null);
+		return Find("Bullet(Clone)");
+	}
 
 	/// <summary>
 	/// The score just before Shoot put its block in the way.
@@ -73,9 +95,7 @@ public abstract class GameTest : EngineTest
 	/// </summary>
 	protected Block Shoot(string prefab)
 	{
-		Until(() => GameObject.Find("Bullet(Clone)") == null);
-		Until(() => GameObject.Find("Bullet(Clone)") != null);
-		Vector3 at = new Vector3(Ship.position.x, 0.55f, GameObject.Find("Bullet(Clone)").transform.position.z + 2);
+		Vector3 at = new Vector3(Ship.position.x, 0.55f, NextShot().transform.position.z + 2);
 		scoreAtShot = GameManager.Instance.GameScore;
 		Block block = Place(prefab, at);
 		Until(() => !Whole(block));

@@ -77,11 +77,9 @@ public class PlayTests : GameTest
 	public void ShotsLeaveFromTheLaneAtTheRateAndForceForTheSpeedWithFlashAndSound()
 	{
 		ToGame();
-		Until(() => GameObject.Find("Bullet(Clone)") == null);
-		Until(() => GameObject.Find("Bullet(Clone)") != null);
+		Rigidbody bullet = NextShot().GetComponent<Rigidbody>();
 		Weapon weapon = Ship.GetComponent<Weapon>();
 		Assert.Equal(Time.time + 1.25f, weapon.nextFireTime, 3);
-		Rigidbody bullet = Find("Bullet(Clone)").GetComponent<Rigidbody>();
 		Assert.Equal(new Vector3(0, 0, 250 * 0.02f / bullet.mass), bullet.velocity);
 		Assert.Equal(Ship, Find("MuzzleFlash(Clone)").transform.parent);
 		Assert.NotNull(Find("Audio-ShipFire"));
@@ -139,7 +137,7 @@ public class PlayTests : GameTest
 		Shoot("Bomb");
 		Play("wait 0.1");
 		Assert.NotNull(Find("BigBomb(Clone)"));
-		Assert.All(rows, b => Assert.False(b != null && b.GetComponent<MeshRenderer>().enabled));
+		Assert.All(rows, b => Assert.False(Whole(b)));
 		Play("wait 0.2");
 		Assert.Null(Find("BigBomb(Clone)"));
 	}
@@ -150,7 +148,7 @@ public class PlayTests : GameTest
 		ToGame();
 		Shoot("Lightning");
 		Block hit = Crash();
-		Assert.False(hit != null && hit.GetComponent<MeshRenderer>().enabled);
+		Assert.False(Whole(hit));
 		Assert.Equal(3, GameManager.Instance.PlayerLives);
 		Assert.Equal(0, GameManager.Instance.PlayerShield);
 		Assert.False(Active("ShieldOn"));

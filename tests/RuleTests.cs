@@ -31,12 +31,7 @@ public class RuleTests : GameTest
 
 	static string[] Submit(int score, string name)
 	{
-		int[] scores = { 500, 400, 300, 200, 100 };
-		for (int i = 0; i < scores.Length; i++)
-		{
-			PlayerPrefs.SetString("sName" + i, "P" + i);
-			PlayerPrefs.SetInt("sScore" + i, scores[i]);
-		}
+		SaveTopFive();
 		HighScore hs = new GameObject("HighScore").AddComponent<HighScore>();
 		hs.input = new GameObject("NameInput").AddComponent<UIInput>();
 		hs.input.value = name;
@@ -192,9 +187,7 @@ public class RuleTests : GameTest
 		Assert.Equal(z + 6, Ship.position.z, 2);
 		Weapon weapon = Ship.GetComponent<Weapon>();
 		Assert.Equal(0.75f, weapon.fireRate);
-		Until(() => GameObject.Find("Bullet(Clone)") == null);
-		Until(() => GameObject.Find("Bullet(Clone)") != null);
-		Assert.Equal(350 * 0.02f / 0.2f, Find("Bullet(Clone)").GetComponent<Rigidbody>().velocity.z, 3);
+		Assert.Equal(350 * 0.02f / 0.2f, NextShot().GetComponent<Rigidbody>().velocity.z, 3);
 		Play("right", "wait 0.4");
 		Assert.Equal(2f, Ship.position.x);
 	}

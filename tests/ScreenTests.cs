@@ -94,11 +94,7 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void LeaderBoardShowsTheSavedTopFiveAndResetWritesDefaults()
 	{
-		for (int i = 0; i < 5; i++)
-		{
-			PlayerPrefs.SetString("sName" + i, "P" + i);
-			PlayerPrefs.SetInt("sScore" + i, 500 - 100 * i);
-		}
+		SaveTopFive();
 		string board = Play("send GameManager OnLoadLeaderBoard", "wait 1.1", "show");
 		Assert.Contains("Name1: P0", board);
 		Assert.Contains("Score5: 100", board);
